@@ -23,8 +23,6 @@ public class PlayerMovement : MonoBehaviour
         Vector3 movement = new Vector3(horizontalInput, 0f, verticalInput);
         // Normalizing stops diagonal input moving faster than straight input.
         movement.Normalize();
-        // This translate adds to the velocity above, so movement applies twice.
-        transform.Translate( movement * speed * Time.deltaTime );
 
         //Rotate character in the direction of movement
         if (movement != Vector3.zero)
