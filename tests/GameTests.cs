@@ -92,8 +92,7 @@ public class GameTests
         Run(1); Assert.True(pc.GetComponent<Rigidbody>().isKinematic);
         Assert.False(pc.GetComponent<PlayerMovement>().enabled);
         Run(2); Assert.NotEmpty(Engine.Objects);
-        Run(2);
-        Assert.Empty(Engine.Objects);
+        Run(2); Assert.Empty(Engine.Objects);
         Assert.Equal("Level 1", SceneManager.GetActiveScene().name);
         pc = Player();
         pc.transform.position = new Vector3(0, -16, 0);
@@ -124,8 +123,7 @@ public class GameTests
     {
         var floor = Patrol<FloorMovement>("Floor");
         Run(18); Near(0, 0, 7.2f, floor.position);
-        Run(2);
-        Near(0, 0, 6.4f, floor.position);
+        Run(2); Near(0, 0, 6.4f, floor.position);
     }
 
     [Fact]
