@@ -14,7 +14,7 @@ public class EnemyController : MonoBehaviour
         // enemy's own position is not checked.
         bool isInsideRange = target != null && startlimit < target.position.z && target.position.z < endlimit;
 
-        if (target != null && isInsideRange == true)
+        if (isInsideRange)
         {
             // Rotate towards the player
             Vector3 directionToTarget = target.position - transform.position;
